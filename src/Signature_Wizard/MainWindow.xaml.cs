@@ -152,7 +152,7 @@ namespace Signature_Wizard
                                 this.iOutlookVersion = 15;
                             }
                         }
-                        catch (ArgumentNullException)
+                        catch
                         {
                             MessageBox.Show(this.FindResource("NoProfilesFound").ToString(), this.FindResource("NoProfilesFoundHeader").ToString(), MessageBoxButton.OK, MessageBoxImage.Error);
                             Dispatcher.Invoke(
