@@ -27,7 +27,7 @@ namespace Signature_Wizard.Tests
                 .Select(match => match.Groups[1].Value).ToArray();
 
             Assert.NotEmpty(paths);
-            Assert.Empty(paths.Where(path => itemType.GetProperty(path) == null));
+            Assert.DoesNotContain(paths, path => itemType.GetProperty(path) == null);
         }
     }
 }
