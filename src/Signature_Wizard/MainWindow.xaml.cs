@@ -245,6 +245,11 @@ namespace Signature_Wizard
                                         );
                                         iADProperties += 1;
                                     }
+                                    else
+                                    {
+                                        //empty in AD: the user enters the value
+                                        Dispatcher.Invoke(new Action(() => this.itemList.Add(new PlaceHolderItem(sRegMatchWithoutAD, sRegMatch, Path.GetFileNameWithoutExtension(sFullFileName)))));
+                                    }
 
                                 }
                                 else
@@ -293,7 +298,7 @@ namespace Signature_Wizard
                             string scontents = ReadFile(itemGroup);
 
                             //process again all placeholders
-                            if (Regex.Match(scontents, @"@#(.\S*)#@", RegexOptions.None).Captures.Count != 0)
+                            if (Regex.Match(scontents, @"@#(.[^#@]*)#@", RegexOptions.None).Captures.Count != 0)
                             {
                                 foreach (PlaceHolderItem piPholder in itemList)
                                 {
@@ -426,7 +431,15 @@ namespace Signature_Wizard
         /// <param name="e"></param>
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            this.iStep += 1;
+            //stay on this step if the work failed
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            else
+            {
+                this.iStep += 1;
+            }
             this.MainTabControl.SelectedIndex = this.iStep;
             this.MainTabControl.IsEnabled = true;
             this.Image_Button_Next.IsEnabled = true;
@@ -667,7 +680,7 @@ namespace Signature_Wizard
 
             //search for placeholders
             string smatch = "";
-            if (Regex.Match(contents, @"@#(.\S*)#@", RegexOptions.None).Captures.Count != 0)
+            if (Regex.Match(contents, @"@#(.[^#@]*)#@", RegexOptions.None).Captures.Count != 0)
             {
                 foreach (PlaceHolderItem piPholder in itemList)
                 {
