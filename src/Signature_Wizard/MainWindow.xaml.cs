@@ -204,7 +204,7 @@ namespace Signature_Wizard
                     string userName = Environment.UserName;
                     DirectoryEntry entry = new DirectoryEntry("LDAP://" + Environment.UserDomainName);
                     DirectorySearcher Dsearch = new DirectorySearcher(entry);
-                    bool canNCalled = false;
+                    bool bNoADConnection = false;
                     int iADProperties = 0;
                     Dsearch.Filter = ("(&(objectClass=user)(samaccountname=" + EscapeLdapFilterValue(userName) + "))");
                     try
@@ -214,7 +214,7 @@ namespace Signature_Wizard
                     catch (System.Runtime.InteropServices.COMException)
                     {
                         //No Connection to AD
-                        canNCalled = true;
+                        bNoADConnection = true;
                     }
 
                     //Read all files in the signature folder and build lists
@@ -233,7 +233,7 @@ namespace Signature_Wizard
                             //so patterns can be in more than one signature file, add to the list only if not already there
                             if (!this.itemList.Contains(placeholderitem))
                             {
-                                if (!canNCalled && Regex.Split(sRegMatch, @"&\*").Length == 2)
+                                if (!bNoADConnection && Regex.Split(sRegMatch, @"&\*").Length == 2)
                                 {
                                     if (GetProperty(Dsearch.FindOne(), Regex.Split(sRegMatch, @"&\*")[0]) != "")
                                     {
