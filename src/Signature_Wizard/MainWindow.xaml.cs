@@ -286,16 +286,16 @@ namespace Signature_Wizard
                     //Replace all placeholders in files
 
                     //Get files in signature folder
-                    string[] itemGroups = Directory.GetFiles(sSignaturesFolder);
+                    string[] signatureFiles = Directory.GetFiles(sSignaturesFolder);
 
                     //iterate file names
-                    foreach (string itemGroup in itemGroups)
+                    foreach (string sFullFileName in signatureFiles)
                     {
                         //only process  these files
-                        if (Path.GetExtension(itemGroup) == ".htm" || Path.GetExtension(itemGroup) == ".txt" || Path.GetExtension(itemGroup) == ".rtf")
+                        if (Path.GetExtension(sFullFileName) == ".htm" || Path.GetExtension(sFullFileName) == ".txt" || Path.GetExtension(sFullFileName) == ".rtf")
                         {
                             //read file content
-                            string scontents = ReadFile(itemGroup);
+                            string scontents = ReadFile(sFullFileName);
 
                             //process again all placeholders
                             if (Regex.Match(scontents, @"@#(.[^#@]*)#@", RegexOptions.None).Captures.Count != 0)
@@ -303,7 +303,7 @@ namespace Signature_Wizard
                                 foreach (PlaceHolderItem piPholder in itemList)
                                 {
                                     //take item from datas which has the same file name
-                                    if (piPholder.itemGroup == Path.GetFileNameWithoutExtension(itemGroup))
+                                    if (piPholder.itemGroup == Path.GetFileNameWithoutExtension(sFullFileName))
                                     {
                                         string sValue = piPholder.itemValue;
 
@@ -311,7 +311,7 @@ namespace Signature_Wizard
                                         if (sValue != null)
                                         {
 
-                                            string extension = Path.GetExtension(itemGroup);
+                                            string extension = Path.GetExtension(sFullFileName);
                                             if (extension == ".htm")
                                             {
                                                 sValue = sValue.Replace(Environment.NewLine, "<br/>" + Environment.NewLine);
@@ -327,7 +327,7 @@ namespace Signature_Wizard
                                 }
 
                                 //write new file content
-                                this.WriteSignatureFile(itemGroup, scontents);
+                                this.WriteSignatureFile(sFullFileName, scontents);
                             }
                         }
                     }
