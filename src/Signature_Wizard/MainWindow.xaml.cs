@@ -226,7 +226,7 @@ namespace Signature_Wizard
                         //search all placeholder strings in file
                         foreach (Match regmatch in Regex.Matches(contents, @"@#(.[^#@]*)#@", RegexOptions.None))
                         {
-                            string sRegMatch = regmatch.Groups[1].Value.ToString();
+                            string sRegMatch = regmatch.Groups[1].Value;
                             string sRegMatchWithoutAD = Regex.Split(sRegMatch, @"&\*")[Regex.Split(sRegMatch, @"&\*").Length - 1];
                             PlaceHolderItem placeholderitem = new PlaceHolderItem(sRegMatchWithoutAD, sRegMatch, Path.GetFileNameWithoutExtension(sFullFileName));
 

@@ -36,8 +36,7 @@ namespace Signature_Wizard
                     break;
             }
 
-            Window sw = (Window)oSender;
-            sw.Resources.MergedDictionaries.Add(langRsrc);
+            ((Window)oSender).Resources.MergedDictionaries.Add(langRsrc);
         }
     }
 }
